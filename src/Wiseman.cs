@@ -179,8 +179,6 @@ public class Wiseman : MonoBehaviour
 
     void Heal()
     {
-        // Heal() never lowers ManaPoint, so the exhaustion branch below only fires if ManaPoint is
-        // reduced elsewhere.
         if (isStop) return;
 
         if (!hasLostMP)
@@ -219,15 +217,20 @@ public class Wiseman : MonoBehaviour
                     Tower t = hittransform.GetComponent<Tower>();
                     if(t.TeamId == TeamID && t.HitPoint < 100)
                     {
-                        // Tower healing here never resets healTime, so the total keeps growing
-                        // through later iterations until a warrior branch or OnTriggerStay clears
-                        // it.
                         healTime += 20 * Time.deltaTime;
                         t.HitPoint += (int)healTime;
+
+                        if (healTime >= 1)
+                        {
+                            healTime = 0;
+                        }
                     }
                 }
             }
 
+            // Drains mana as dash() drains stamina.
+            manaTime += 40 * Time.deltaTime;
+            ManaPoint -= (int)manaTime;
             if (manaTime >= 1)
             {
                 manaTime = 0;

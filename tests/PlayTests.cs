@@ -84,6 +84,33 @@ public class PlayTests
     }
 
     [Fact]
+    public void HealSpendsManaAndLocksWhenItRunsOutUntilPastSixty()
+    {
+        Play.ToStart();
+        Wiseman healer = Play.Find<Wiseman>("Player1");
+        Play.Until("1 Joystick1Button5", _ => healer.ManaPoint < 0);
+        Host.Step("60 Joystick1Button5");
+        Assert.False(healer.HealZone.activeSelf);
+        Assert.True(healer.ManaPoint > 0);
+
+        Play.Until("1 Joystick1Button5", _ => healer.ManaPoint > 60);
+        Host.Step("1 Joystick1Button5");
+        Assert.True(healer.HealZone.activeSelf);
+    }
+
+    [Fact]
+    public void TowerInReachOfTheCastAloneHealsAtASteadyRate()
+    {
+        Play.ToStart();
+        Tower tower = Play.TowerAt(-12, 0);
+        tower.Damage(950);
+        Host.Step("30 Joystick1Button5");
+        int first = tower.HitPoint - 50;
+        Host.Step("30 Joystick1Button5");
+        Assert.InRange(tower.HitPoint - 50 - first, first - 1, first + 1);
+    }
+
+    [Fact]
     public void HealerRevivesADeadWarriorOfHisTeamByTouch()
     {
         Play.ToStart();
