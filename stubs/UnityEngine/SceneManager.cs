@@ -7,7 +7,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -50,7 +49,7 @@ namespace UnityEngine.SceneManagement
             {
                 pending = null;
                 Engine.Clear();
-                active = new Scene { name = scenes[index].name, buildIndex = index };
+                active = new Scene { name = scenes[index].name };
                 scenes[index].build();
             }
         }
