@@ -167,13 +167,14 @@ namespace UnityEngine
             }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<Collider> colliders = Colliders();
+            Rigidbody[] bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i];
                     Collider b = colliders[j];
-                    if (a.attachedRigidbody == b.attachedRigidbody || !Overlap(a, b))
+                    if (bodies[i] == bodies[j] || !Overlap(a, b))
                     {
                         continue;
                     }
