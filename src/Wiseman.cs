@@ -187,9 +187,8 @@ public class Wiseman : MonoBehaviour
             isHealing = true;
             HealZone.SetActive(true);
 
-            // SphereCastAll uses the position itself as the direction, so the sweep path depends
-            // on where the healer stands in the world.
-            RaycastHit[] hits = Physics.SphereCastAll(this.transform.position, 10.0f, this.transform.position, 7.0f);
+            // Sweeps ahead of the healer, the way he faces.
+            RaycastHit[] hits = Physics.SphereCastAll(this.transform.position, 10.0f, this.transform.forward, 7.0f);
 
             foreach (RaycastHit hit in hits)
             {
@@ -386,15 +385,15 @@ public class Wiseman : MonoBehaviour
     {
         // Priority order is up, left, right: only one pointer moves even if several buttons are
         // held.
-        if (TeamID == 1 ? Input.GetKey(KeyCode.Joystick1Button3) : Input.GetKey(KeyCode.Joystick2Button3))
+        if (!isStop && (TeamID == 1 ? Input.GetKey(KeyCode.Joystick1Button3) : Input.GetKey(KeyCode.Joystick2Button3)))
         {
             pointerMove(PointerUpGroup);
         }
-        else if (TeamID == 1 ? Input.GetKey(KeyCode.Joystick1Button2) : Input.GetKey(KeyCode.Joystick2Button2))
+        else if (!isStop && (TeamID == 1 ? Input.GetKey(KeyCode.Joystick1Button2) : Input.GetKey(KeyCode.Joystick2Button2)))
         {
             pointerMove(PointerLeftGroup);
         }
-        else if (TeamID == 1 ? Input.GetKey(KeyCode.Joystick1Button1) : Input.GetKey(KeyCode.Joystick2Button1))
+        else if (!isStop && (TeamID == 1 ? Input.GetKey(KeyCode.Joystick1Button1) : Input.GetKey(KeyCode.Joystick2Button1)))
         {
             pointerMove(PointerRightGroup);
         }

@@ -81,6 +81,14 @@ public class PlayTests
 
         Host.Step("1");
         Assert.False(healer.HealZone.activeSelf);
+
+        // The cast sweeps ahead of the healer, not toward where he stands in the world.
+        Warrior ahead = Play.Squad("Team1 left").WarriorScripts[1];
+        ahead.Damage(75);
+        Host.Step("56 Vertical1=-1");
+        Host.Step("1 Vertical1=1");
+        Host.Step("30 Joystick1Button5");
+        Assert.True(ahead.HitPoint > 40);
     }
 
     [Fact]
@@ -121,17 +129,21 @@ public class PlayTests
         Assert.Equal(100, warrior.HitPoint);
     }
 
-    [Fact]
-    public void AttackKnocksBackBlinksAndStunsTheOtherHealer()
+    [Theory]
+    [InlineData("30 Horizontal2=-1")]
+    [InlineData("30 Joystick2Button3 Horizontal2=-1")]
+    public void AttackKnocksBackBlinksAndStunsTheOtherHealer(string victimHolds)
     {
         Play.ToStart();
         Wiseman victim = Play.Find<Wiseman>("Player2");
         Host.Step("60 Horizontal1=1 Horizontal2=-1");
         Play.Until("1 Joystick1Button0 Horizontal1=1 Horizontal2=-1", _ => !victim.GetComponent<CapsuleCollider>().enabled);
         float x = victim.transform.position.x;
+        Vector3 pointer = victim.PointerUpGroup.transform.position;
 
-        Host.Step("30 Horizontal2=-1");
+        Host.Step(victimHolds);
         Assert.True(victim.transform.position.x > x + 3);
+        Assert.Equal(pointer, victim.PointerUpGroup.transform.position);
         Assert.False(victim.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
         Assert.True(victim.WisemanAnimator.Parameters["isAttacked"]);
     }
